@@ -52,7 +52,7 @@ public class Label_Counter  {
 
   }
   void UpdateGoldFinished() {
-    UpdateGoldWithTime(1);
+    UpdateGoldWithTime(CHANGE_TIME);
     isChangingValue = false;
     label.transform.localScale = Vector3.one;
   }

@@ -26,7 +26,7 @@ public class UI_Credits : UI_Popup
     protected override void Init()
     {
         scaleTween.animationCurve = UICurve.GetCurve.uppperMenu;
-        UIEventListener.Get(backTween.gameObject).RegisterButtonMethod(base.PopupHide, uiType, false);
+        UIEventListener.Get(backTween.gameObject).RegisterButtonMethod(PopupHide, uiType, false);
         scaleTween.SetOnFinished(OnScaleTweenFinished);
     }
 

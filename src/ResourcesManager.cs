@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public static class ResourcesManager {
+	public static GameObject GetPrefab(string name) {
+		return Resources.Load("Prefabs/UI/" + name) as GameObject;
+	}
+}
