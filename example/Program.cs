@@ -9,6 +9,7 @@ using UnityEngine;
 public static class Program {
 	public static void Main() {
 		Scene.Load();
+		Player.Step();
 		string line;
 		while ((line = Console.ReadLine()) != null) {
 			Console.WriteLine("> " + line);
@@ -30,7 +31,7 @@ public static class Program {
 				Player.Tap(new Vector3(Screen.width / 2f, Screen.height / 2f));
 				break;
 			case "click":
-				GameObject target = GameObject.Find(words[1]);
+				GameObject target = GameObject.Find(command.Substring(6).Trim());
 				if (target == null || target.GetComponent<UIEventListener>() == null) {
 					return "no button " + words[1] + " on the screen";
 				}
@@ -43,7 +44,7 @@ public static class Program {
 				Screen.SetResolution(int.Parse(words[1]), int.Parse(words[2]), false);
 				break;
 			case "show":
-				return Show(words.Length > 1 ? words[1] : null);
+				return Show(words.Length > 1 ? command.Substring(5).Trim() : null);
 			default:
 				return "commands: wait SECONDS, tap, click NAME, back, screen W H, show [NAME]";
 		}
