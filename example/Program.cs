@@ -54,12 +54,13 @@ public static class Program {
 
 	private static string Show(string name) {
 		var text = new System.Text.StringBuilder();
+		GameObject named = name == null ? null : GameObject.Find(name);
 		if (name == null) {
 			foreach (GameObject root in Player.Roots) {
 				Show(root.transform, "", text);
 			}
-		} else if (GameObject.Find(name) != null) {
-			Show(GameObject.Find(name).transform, "", text);
+		} else if (named != null) {
+			Show(named.transform, "", text);
 		} else {
 			text.Append("no " + name + " on the screen");
 		}
