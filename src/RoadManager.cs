@@ -523,6 +523,7 @@ public class RoadManager: MonoBehaviour {
 	}
 
 	void ResetCloudPos() {
+		nearstIndex = 0;
 		for (int i = 0; i < cloudParent.childCount; i++) {
 			// Clouds start spread 400 apart along Z, and each is then pushed a further 400 to 600
 			// units by SetCloudPos.

@@ -90,14 +90,18 @@ public class SwingController : MonoSingleton<SwingController> {
 	}
 	
 	void FixedUpdate() {
-		// This is checked again because InputListner clears isSwingNow on a click, which freezes
-		// the arrow at the angle where it was tapped.
+		// InputListner clears isSwingNow on a click, which freezes the arrow at the angle where
+		// it was tapped.
+		if (isSwingNow) {
+			CureularAngel = ChangeEularWithinLimit();
+			ArrowTra.localEulerAngles = CureularAngel;
+		}
+	}
+
+	// The tap is read every frame, since a frame may pass with no fixed step to see it.
+	void Update() {
 		if (isSwingNow) {
 			InputListner();
-			if (isSwingNow) {
-				CureularAngel = ChangeEularWithinLimit();
-				ArrowTra.localEulerAngles = CureularAngel;
-			}
 		}
 	}
 

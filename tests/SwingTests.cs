@@ -16,15 +16,27 @@ public class SwingTests {
 	public void TapNearTheCentreLaunchesAPerfectShot() {
 		Game.Load();
 		Game.Wait(0.5f);
+		Program.Run("tap");
 		float yaw = ArrowYaw();
 		Assert.InRange(yaw, -1.71f, 1.71f);
-		Program.Run("tap");
 		Assert.Equal(GameController.GameState.Run, GameController.gameState);
 		Assert.True(BallBody().velocity.z > 200f);
 		Assert.Equal(1, PlayerPrefs.GetInt("Mission_PERFECT_TIMES"));
 		Assert.True(Game.Find<AudioSource>("Perfect").isPlaying);
 		Game.Wait(1);
 		Assert.Equal(yaw, ArrowYaw(), 2);
+	}
+
+	[Fact]
+	public void TapInAFrameWithNoFixedStepStillLaunches() {
+		Game.Load();
+		Game.Wait(0.5f);
+		Player.Tap(new Vector3(Screen.width / 2f, Screen.height / 2f));
+		Player.Step(false);
+		Assert.Equal(GameController.GameState.Run, GameController.gameState);
+		float yaw = ArrowYaw();
+		Game.Wait(0.2f);
+		Assert.Equal(yaw, ArrowYaw());
 	}
 
 	[Fact]

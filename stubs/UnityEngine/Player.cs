@@ -64,9 +64,9 @@ namespace UnityEngine {
 
 		/// <summary>
 		/// One frame of Time.deltaTime: Start where due, FixedUpdate (with the physics step), Update,
-		/// coroutines, LateUpdate.
+		/// coroutines, LateUpdate. A frame drawn faster than the fixed rate has no fixed step.
 		/// </summary>
-		public static void Step() {
+		public static void Step(bool fixedStep = true) {
 			var all = new List<Component>();
 			foreach (GameObject root in roots.ToArray()) {
 				all.AddRange(root.GetComponentsInChildren<Component>(false));
@@ -79,7 +79,7 @@ namespace UnityEngine {
 			}
 			foreach (string phase in new[] { "FixedUpdate", "Update", null, "LateUpdate" }) {
 				foreach (Component c in all) {
-					if (!Runs(c)) {
+					if (!Runs(c) || phase == "FixedUpdate" && !fixedStep) {
 						continue;
 					}
 					if (phase != null) {
