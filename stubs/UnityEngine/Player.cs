@@ -78,8 +78,11 @@ namespace UnityEngine {
 				}
 			}
 			foreach (string phase in new[] { "FixedUpdate", "Update", null, "LateUpdate" }) {
+				if (phase == "FixedUpdate" && !fixedStep) {
+					continue;
+				}
 				foreach (Component c in all) {
-					if (!Runs(c) || phase == "FixedUpdate" && !fixedStep) {
+					if (!Runs(c)) {
 						continue;
 					}
 					if (phase != null) {
