@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -116,13 +115,13 @@ public class UI_Ball : UI_Popup
 
     private void RegisterEvent()
     {
-        UIEventListener uIEventListener = UIEventListener.Get(golfSprite.parent.gameObject);
-        uIEventListener.RegisterButtonMethod(OnGolfClicked, UIManager.UIType.Ball, true);
-        uIEventListener.isNormalScale = true;
+        UIEventListener listener = UIEventListener.Get(golfSprite.parent.gameObject);
+        listener.RegisterButtonMethod(OnGolfClicked, UIManager.UIType.Ball, true);
+        listener.isNormalScale = true;
         UIEventListener.Get(backButton).RegisterButtonMethod(OnGolfClicked, UIManager.UIType.Ball, false);
-        uIEventListener = UIEventListener.Get(golfback.parent.gameObject);
-        uIEventListener.RegisterButtonMethod(OnGolfClicked, UIManager.UIType.Ball, true);
-        uIEventListener.isNormalScale = true;
+        listener = UIEventListener.Get(golfback.parent.gameObject);
+        listener.RegisterButtonMethod(OnGolfClicked, UIManager.UIType.Ball, true);
+        listener.isNormalScale = true;
     }
 
     public override void ResetUI()
@@ -228,13 +227,12 @@ public class UI_Ball : UI_Popup
         {
             ID = BallCount;
         }
-        // Uses literal 4 and 1387, matching COUNT_EACH_LINE and SCROLL_VIEW_MAX_Y; golfCounts must
-        // be at least 8 or the divisor is zero or negative.
-        int num = (ID - 1) / 4;
-        int num2 = golfCounts / 4 - 1;
-        float y = Mathf.Lerp(0f, 1387f, (float)num / (float)num2) - scrollView.transform.localPosition.y;
+        // golfCounts must be at least 8 or the divisor is zero or negative.
+        int row = (ID - 1) / COUNT_EACH_LINE;
+        int lastRow = golfCounts / COUNT_EACH_LINE - 1;
+        float y = Mathf.Lerp(SCROLL_VIEW_MIN_Y, SCROLL_VIEW_MAX_Y, (float)row / lastRow) - scrollView.transform.localPosition.y;
         scrollView.MoveRelative(Vector3.up * y);
-        scrollbar.value = (float)num / (float)num2;
+        scrollbar.value = (float)row / lastRow;
     }
 
     private void OnDragScrollViewPressed(GameObject button, bool isPressed)
@@ -242,7 +240,7 @@ public class UI_Ball : UI_Popup
         dragScrollView.OnPress(isPressed);
     }
 
-    private void OnDragScrollViewPressed(GameObject button, Vector2 delta)
+    private void OnDragScrollViewDragged(GameObject button, Vector2 delta)
     {
         dragScrollView.OnDrag(delta);
     }
@@ -344,8 +342,7 @@ public class UI_Ball : UI_Popup
         }
         NGUITools.SetActive(LockSprites[ID - 1].gameObject, true);
         // Locked label tint; unlocked labels are plain white.
-        var color = new Color(1f, 0.95686275f, 0.23921569f, 1f);
-        LevelLable[ID - 1].color = color;
+        LevelLable[ID - 1].color = new Color(1f, 0.95686275f, 0.23921569f, 1f);
     }
 
     private void SetBackSelected(int ID, bool isSelected)
@@ -409,10 +406,9 @@ public class UI_Ball : UI_Popup
     {
         if (ID <= BallCount)
         {
-            UISprite uISprite = golfSprites[ID - 1];
             // A new TweenColor is added on each call, so repeated unlocks of one sprite stack
             // components.
-            TweenColor tweenColor = uISprite.gameObject.AddComponent<TweenColor>();
+            TweenColor tweenColor = golfSprites[ID - 1].gameObject.AddComponent<TweenColor>();
             tweenColor.duration = 0.5f;
             tweenColor.to = Color.white;
             tweenColor.PlayFowardFromBeginning();
@@ -423,8 +419,7 @@ public class UI_Ball : UI_Popup
     {
         GameObject prefab = ResourcesManager.GetPrefab("GolfButton");
         golfCounts = BallCount;
-        Transform transform = scrollView.transform.Find("Grid");
-        UIGrid component = transform.GetComponent<UIGrid>();
+        Transform grid = scrollView.transform.Find("Grid");
         golfSprites = new UISprite[golfCounts];
         backSprites = new UISprite[golfCounts];
         scaleTweens = new TweenScale[golfCounts];
@@ -436,43 +431,41 @@ public class UI_Ball : UI_Popup
         // the ID back.
         for (int i = 1; i <= golfCounts; i++)
         {
-            string text = i.ToString();
-            Transform obj = (UnityEngine.Object.Instantiate(prefab) as GameObject).transform;
-            obj.name = $"GolfButton_{i:D2}";
-            obj.parent = transform;
-            obj.localScale = Vector3.one;
-            obj.localPosition = Vector3.zero;
-            distanceLabelObjs[i - 1] = obj.transform.Find("Distance_Label").gameObject;
+            Transform button = (Instantiate(prefab) as GameObject).transform;
+            button.name = $"GolfButton_{i:D2}";
+            button.parent = grid;
+            button.localScale = Vector3.one;
+            button.localPosition = Vector3.zero;
+            distanceLabelObjs[i - 1] = button.Find("Distance_Label").gameObject;
             distanceLabelObjs[i - 1].GetComponent<UILabel>().text = Singleton<DataCalManager>.Instance.GetName(i);
-            UILabel component2 = obj.transform.Find("Level_Label").GetComponent<UILabel>();
-            component2.text = "Level " + text;
-            LevelLable[i - 1] = component2;
-            UISprite component3 = obj.transform.Find("Golf_Sprite").GetComponent<UISprite>();
-            BallData ballDataById = DataManager.GetBallDataById(i.ToString());
+            UILabel levelLabel = button.Find("Level_Label").GetComponent<UILabel>();
+            levelLabel.text = "Level " + i;
+            LevelLable[i - 1] = levelLabel;
+            UISprite iconSprite = button.Find("Golf_Sprite").GetComponent<UISprite>();
+            BallData ballData = DataManager.GetBallDataById(i.ToString());
             // Sprite name is built from the number after the underscore in the ball data's Name; a
             // Name without one throws here.
-            component3.spriteName = "tuBiao_" + int.Parse(ballDataById.Name.Split('_')[1]);
-            component3.MakePixelPerfect();
-            component3.transform.localScale = Vector3.one * 1f;
-            golfSprites[i - 1] = component3;
-            backSprites[i - 1] = obj.GetComponent<UISprite>();
-            scaleTweens[i - 1] = obj.GetComponent<TweenScale>();
-            LockSprites[i - 1] = obj.transform.Find("Lock_Sprite").GetComponent<UISprite>();
-            UIEventListener uIEventListener = UIEventListener.Get(obj.gameObject);
-            uIEventListener.RegisterButtonMethod(OnGolfButtonClicked, UIManager.UIType.Ball, false);
-            uIEventListener.onPress += OnDragScrollViewPressed;
-            uIEventListener.onDrag += OnDragScrollViewPressed;
+            iconSprite.spriteName = "tuBiao_" + int.Parse(ballData.Name.Split('_')[1]);
+            iconSprite.MakePixelPerfect();
+            iconSprite.transform.localScale = Vector3.one * BALL_UI_RATIO;
+            golfSprites[i - 1] = iconSprite;
+            backSprites[i - 1] = button.GetComponent<UISprite>();
+            scaleTweens[i - 1] = button.GetComponent<TweenScale>();
+            LockSprites[i - 1] = button.Find("Lock_Sprite").GetComponent<UISprite>();
+            UIEventListener listener = UIEventListener.Get(button.gameObject);
+            listener.RegisterButtonMethod(OnGolfButtonClicked, UIManager.UIType.Ball, false);
+            listener.onPress += OnDragScrollViewPressed;
+            listener.onDrag += OnDragScrollViewDragged;
             // MaxPlayerLevel ends as the highest owned ID, not a count, so gaps in ownership are
             // ignored.
-            bool hasBall = PlayerPrefsManager.GetHasBall(i);
-            if (hasBall)
+            if (PlayerPrefsManager.GetHasBall(i))
             {
                 MaxPlayerLevel = i;
             }
             SetBackSelected(i, curBall == i);
         }
         scrollView.ResetPosition();
-        component.Reposition();
+        grid.GetComponent<UIGrid>().Reposition();
     }
 
     /// <summary>
@@ -516,8 +509,7 @@ public class UI_Ball : UI_Popup
             ClickNewBallForID(unlockID);
             if (unlockID <= BallCount)
             {
-                UISprite uISprite = backSprites[unlockID - 1];
-                Vector3 vec = MonoSingleton<UIManager>.Instance.ChangeUIPosToViewPos(uISprite.transform);
+                Vector3 vec = MonoSingleton<UIManager>.Instance.ChangeUIPosToViewPos(backSprites[unlockID - 1].transform);
                 MonoSingleton<FxManager>.Instance.ShowFireworks(vec, true);
             }
             ui_RewardCup.OnPosTweenFinished();
