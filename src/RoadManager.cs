@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class RoadManager: MonoBehaviour {
 	#region Constant
-	private const int MAX_ROAT_AMOUNT = 7;
+	private const int MAX_ROAD_AMOUNT = 7;
 	private const int CHECK_INDEX = 1;
 	private const float START_RANGE_LENGTH = 290f;
 	private const float BORDER_WIDTH = 560f;
@@ -43,7 +43,7 @@ public class RoadManager: MonoBehaviour {
 	private int curIndex;
 	public PhysicMaterial FloorMaterial;
 	private bool DirMoveFlag = false;
-	private float targtZBall = 0f;
+	private float targetZBall = 0f;
 	private string[] weatherPropertyNames = new string[] { "_FrontTex", "_RightTex", "_BackTex" };
 	private Transform borderParent;
 	private Vector2 curValue;
@@ -52,7 +52,7 @@ public class RoadManager: MonoBehaviour {
 	private Transform cloudParent;
 	private Transform camTrans;
 	private Transform[] moveCloudArray;
-	private int nearstIndex;
+	private int nearestIndex;
 	
 	
 	/// <summary>
@@ -132,13 +132,13 @@ public class RoadManager: MonoBehaviour {
 			}
             if(QualityManager.WillShowFx)
             {
-                GameObject RoadpointGo = Instantiate(Resources.Load(pointsFilePre + "Road_" + i + "_point")) as GameObject;
-                RoadpointGo.name = string.Format("RoadPoint_{0}", i);
+                GameObject roadPointGo = Instantiate(Resources.Load(pointsFilePre + "Road_" + i + "_point")) as GameObject;
+                roadPointGo.name = string.Format("RoadPoint_{0}", i);
                 // This check comes after the name is set, so it cannot stop a null from
                 // Instantiate. Only segments in the high-quality setting get point objects.
-                if (RoadpointGo != null)
+                if (roadPointGo != null)
                 {
-                    roadsPointsTrans[i] = RoadpointGo.transform;
+                    roadsPointsTrans[i] = roadPointGo.transform;
                     roadsPointsTrans[i].parent = roadsTrans[i].transform;
                     roadsPointsTrans[i].localPosition = Vector3.zero;
                     roadsPointsTrans[i].localRotation = Quaternion.identity;
@@ -170,7 +170,7 @@ public class RoadManager: MonoBehaviour {
 		// Counting starts at CHECK_INDEX, so one segment sits behind the ball's segment. That
 		// segment is the one recycled first when moving forward.
 		curIndex = CHECK_INDEX;
-		CauculateStartAndEndPos();
+		CalculateStartAndEndPos();
 		if (SingletonUnity<ItemsToolManager>.Exists) {
 			SingletonUnity<ItemsToolManager>.Instance.EnableDisGroundItem();
 		}
@@ -207,7 +207,7 @@ public class RoadManager: MonoBehaviour {
         if (distanceZ > end_Z) {
             while (distanceZ > end_Z) {
                 GenerateRoad(true, distanceZ);
-                CauculateStartAndEndPos();
+                CalculateStartAndEndPos();
             }
             if (SingletonUnity<ItemsToolManager>.Exists) {
                 SingletonUnity<ItemsToolManager>.Instance.EnableDisGroundItem();
@@ -216,7 +216,7 @@ public class RoadManager: MonoBehaviour {
         } else if (distanceZ < start_Z) {
             while (distanceZ < start_Z) {
                 GenerateRoad(false, distanceZ);
-                CauculateStartAndEndPos();
+                CalculateStartAndEndPos();
             }
             if (SingletonUnity<ItemsToolManager>.Exists) {
                 SingletonUnity<ItemsToolManager>.Instance.EnableDisGroundItem();
@@ -249,12 +249,12 @@ public class RoadManager: MonoBehaviour {
 			return;
 		}
 		// A loop is used because the ball can cross several segments in one frame. Each
-		// GenerateRoad call moves at least one segment, and CauculateStartAndEndPos then refreshes
+		// GenerateRoad call moves at least one segment, and CalculateStartAndEndPos then refreshes
 		// the bounds the loop tests.
 		if (distanceZ > end_Z) {
 			while (distanceZ > end_Z) {
 				GenerateRoad(true, distanceZ);
-				CauculateStartAndEndPos();
+				CalculateStartAndEndPos();
 			}
 			if (SingletonUnity<ItemsToolManager>.Exists) {
 				SingletonUnity<ItemsToolManager>.Instance.EnableDisGroundItem();
@@ -263,7 +263,7 @@ public class RoadManager: MonoBehaviour {
 		} else if (distanceZ < start_Z) {
 			while (distanceZ < start_Z) {
 				GenerateRoad(false, distanceZ);
-				CauculateStartAndEndPos();
+				CalculateStartAndEndPos();
 			}
 			if (SingletonUnity<ItemsToolManager>.Exists) {
 				SingletonUnity<ItemsToolManager>.Instance.EnableDisGroundItem();
@@ -288,7 +288,7 @@ public class RoadManager: MonoBehaviour {
 		if (curPosZ > end_Z) {
 			while (curPosZ > end_Z) {
 				GenerateRoad(true, curPosZ);
-				CauculateStartAndEndPos();
+				CalculateStartAndEndPos();
 			}
 			if (SingletonUnity<ItemsToolManager>.Exists) {
 				SingletonUnity<ItemsToolManager>.Instance.EnableDisGroundItem();
@@ -304,7 +304,7 @@ public class RoadManager: MonoBehaviour {
     /// </summary>
     public float GetTargetZPos() {
 		Vector3 targetPos = ball.transform.position;
-		Vector3 checkPositon = targetPos;
+		Vector3 checkPosition = targetPos;
 		Vector3 ballVelocity = ball.ballRigid.velocity;
 		
 		float damping = 1 - Time.fixedDeltaTime * ball.ballRigid.drag;
@@ -321,10 +321,10 @@ public class RoadManager: MonoBehaviour {
 		for (int i = 0; i < 10000; i++) {
 			nextSpeed *= damping;
 			nextSpeed += gAcc;
-			checkPositon += nextSpeed;
+			checkPosition += nextSpeed;
 			// If y never goes negative, maxIndex stays at 10000 and the Z after the full run is
 			// returned.
-			if (checkPositon.y < 0) {
+			if (checkPosition.y < 0) {
 				maxIndex = i;
 				break;
 			}
@@ -334,14 +334,14 @@ public class RoadManager: MonoBehaviour {
         * 重置速度
         */
 		nextSpeed = ballVelocity * Time.fixedDeltaTime;
-		checkPositon = targetPos;
+		checkPosition = targetPos;
 		for (int i = 0; i < maxIndex; i++) {
 			nextSpeed *= damping;
 			nextSpeed += gAcc;
-			checkPositon += nextSpeed;
+			checkPosition += nextSpeed;
 		}
 		
-		return checkPositon.z;
+		return checkPosition.z;
 	}
 
 	public void UpdateRoadPoint() {
@@ -351,12 +351,12 @@ public class RoadManager: MonoBehaviour {
 			return;
 		}
 		if (ball == null) {
-			targtZBall = 0;
+			targetZBall = 0;
 		} else {
-			targtZBall = ball.transform.localPosition.z;
+			targetZBall = ball.transform.localPosition.z;
 		}
 		for (int i = 0; i < roadsPointsTrans.Length; i++) {
-			if (Mathf.Abs(roadsPointsTrans[i].transform.position.z - targtZBall) > 1000) {
+			if (Mathf.Abs(roadsPointsTrans[i].transform.position.z - targetZBall) > 1000) {
 				UnityVersionUtil.SetActiveRecursive(roadsPointsTrans[i].gameObject, false);
 			} else {
 				UnityVersionUtil.SetActiveRecursive(roadsPointsTrans[i].gameObject,true);
@@ -364,13 +364,13 @@ public class RoadManager: MonoBehaviour {
 		}
 	}
 
-	private void CauculateStartAndEndPos() {
+	private void CalculateStartAndEndPos() {
 		Transform road = roadsTrans[curIndexWithOutCirculation];
 		start_Z = road.localPosition.z;
-		int NextIndex = (curIndex + 1) % ROAD_TYPE;
+		int nextIndex = (curIndex + 1) % ROAD_TYPE;
 		// end_Z is the start of the next segment in the ring, so [start_Z, end_Z) is the segment
 		// the ball is on.
-		end_Z = roadsTrans[NextIndex].localPosition.z;
+		end_Z = roadsTrans[nextIndex].localPosition.z;
 	}
 
 	//是否为前进，为true时road靠Z大的重hide到小
@@ -378,21 +378,21 @@ public class RoadManager: MonoBehaviour {
 	/*
 	 * 应该往前还是往后加路
 	 * 已知当前路的出发Z坐标START_Z以及下个路的起点即目前大部分路的终点（除了上个route的第一段没有终点和下一个route的起点）END_Z
-	 * 当isFoward = true时：传入的Z坐标若大于END_Z，则将属于小index关于目前index路段的两段更新。同时将以当前end_Z转换为start_Z。
+	 * 当isForward = true时：传入的Z坐标若大于END_Z，则将属于小index关于目前index路段的两段更新。同时将以当前end_Z转换为start_Z。
 	 *                      接着就生成下一段；反则则不做任何改变。
-	 * 当isFoward = false时：传入的Z坐标若小于start_Z，则将属于大index关于目前index路段的两段更新。同时将以当前start_Z转换为end_Z。
+	 * 当isForward = false时：传入的Z坐标若小于start_Z，则将属于大index关于目前index路段的两段更新。同时将以当前start_Z转换为end_Z。
 	 *                       接着就生成前一段；反则则不做任何改变。
 	 */
-	private void GenerateRoad(bool isFoward, float distanceZ) {
+	private void GenerateRoad(bool isForward, float distanceZ) {
 		int generateIndex;
-		if (isFoward) {
+		if (isForward) {
 			// When the ball is whole turns ahead, every segment jumps n turns at once instead of
 			// looping segment by segment. For example, with a turn of 751.82, being 2000 past
 			// end_Z gives n = 2.
 			int n = (int)((distanceZ - end_Z) / SUM_LENGTH_OF_ONE_TURN);
 			if (n >= 1) {
 				for(int i = 0; i < roadsTrans.Length; i++) {
-					roadsTrans[i].localPosition += SUM_LENGTH_OF_ONE_TURN * (isFoward ? n : -n) * Vector3.forward;
+					roadsTrans[i].localPosition += SUM_LENGTH_OF_ONE_TURN * (isForward ? n : -n) * Vector3.forward;
 					//重置道路亦或者显示隐藏道路
 					if (roadsParts[i] != null) {
 						roadsParts[i].reset();
@@ -410,7 +410,7 @@ public class RoadManager: MonoBehaviour {
 				// just past the last segment. This relies on curIndex being at least 1.
 				generateIndex = (curIndex - 1) % ROAD_TYPE;
 				curIndex++;
-				roadsTrans[generateIndex].localPosition += SUM_LENGTH_OF_ONE_TURN * (isFoward ? 1 : -1) * Vector3.forward;
+				roadsTrans[generateIndex].localPosition += SUM_LENGTH_OF_ONE_TURN * (isForward ? 1 : -1) * Vector3.forward;
 				//重置道路亦或者显示隐藏道路
 				if (roadsParts[generateIndex] != null) {
 					roadsParts[generateIndex].reset();
@@ -422,7 +422,7 @@ public class RoadManager: MonoBehaviour {
             int n = (int)((start_Z - distanceZ)/ SUM_LENGTH_OF_ONE_TURN);
 			if (n >= 1) {
 				for(int i = 0; i < roadsTrans.Length; i++) {
-					roadsTrans[i].localPosition += SUM_LENGTH_OF_ONE_TURN *  (isFoward ? n : -n) * Vector3.forward;
+					roadsTrans[i].localPosition += SUM_LENGTH_OF_ONE_TURN *  (isForward ? n : -n) * Vector3.forward;
 					//重置道路亦或者显示隐藏道路
 					if(roadsParts[i] != null) {
 						roadsParts[i].reset();
@@ -440,7 +440,7 @@ public class RoadManager: MonoBehaviour {
 				// ROAD_TYPE - 2 from curIndex, which with ROAD_TYPE = 10 is 8 slots along.
 				generateIndex = (curIndex + (ROAD_TYPE - 1 - CHECK_INDEX)) % ROAD_TYPE;
 				curIndex--;
-				roadsTrans[generateIndex].localPosition += SUM_LENGTH_OF_ONE_TURN * (isFoward ? 1 : -1) * Vector3.forward;
+				roadsTrans[generateIndex].localPosition += SUM_LENGTH_OF_ONE_TURN * (isForward ? 1 : -1) * Vector3.forward;
 				//重置道路亦或者显示隐藏道路
 				if(roadsParts[generateIndex] != null) {
 					roadsParts[generateIndex].reset();
@@ -523,7 +523,7 @@ public class RoadManager: MonoBehaviour {
 	}
 
 	void ResetCloudPos() {
-		nearstIndex = 0;
+		nearestIndex = 0;
 		for (int i = 0; i < cloudParent.childCount; i++) {
 			// Clouds start spread 400 apart along Z, and each is then pushed a further 400 to 600
 			// units by SetCloudPos.
@@ -543,18 +543,17 @@ public class RoadManager: MonoBehaviour {
 	}
 
 	void RemoveCloud() {
-		// This holds the ball's Z in spite of the variable name. Clouds are treated as a ring
-		// ordered by Z, and nearstIndex marks the one closest behind.
-		float ballPosX = ball.transform.localPosition.z;
+		// Clouds are treated as a ring ordered by Z, and nearestIndex marks the one closest behind.
+		float ballPosZ = ball.transform.localPosition.z;
 		while (true) {
 			// A cloud that falls more than 200 units behind the ball is placed after the farthest
 			// cloud. The loop keeps going while the next cloud is also behind. It assumes at least
 			// one cloud child exists.
-			if (moveCloudArray[nearstIndex].localPosition.z < ballPosX - REMOVE_DISTANCE_OFFSET) {
-				SetCloudPos(moveCloudArray[nearstIndex], ball.transform.localPosition.x, GetLastCloudPosZ());
-				nearstIndex++;
-				if (nearstIndex >= moveCloudArray.Length) {
-					nearstIndex = 0;
+			if (moveCloudArray[nearestIndex].localPosition.z < ballPosZ - REMOVE_DISTANCE_OFFSET) {
+				SetCloudPos(moveCloudArray[nearestIndex], ball.transform.localPosition.x, GetLastCloudPosZ());
+				nearestIndex++;
+				if (nearestIndex >= moveCloudArray.Length) {
+					nearestIndex = 0;
 				}
 			} else {
 				break;
@@ -564,7 +563,7 @@ public class RoadManager: MonoBehaviour {
 
 	float GetLastCloudPosZ() {
 		int cloudCount = moveCloudArray.Length;
-		int lastIndex = (nearstIndex + cloudCount - 1 ) % cloudCount;
+		int lastIndex = (nearestIndex + cloudCount - 1 ) % cloudCount;
 		return moveCloudArray[lastIndex].localPosition.z;
 	}
 

@@ -12,9 +12,9 @@ public class RoadPart : MonoBehaviour {
 		// In the editor, collision checkers are gathered automatically when none are assigned,
 		// including ones on inactive children.
 		if (Application.isEditor && CheckOnCollisionList.Count == 0) {
-			Transform[] Myartiact = this.gameObject.GetComponentsInChildren<Transform>(true);
-			for (int i = 0; i < Myartiact.Length; i++) {
-				CheckOnCollision checkOC = Myartiact[i].GetComponent<CheckOnCollision>();
+			Transform[] childTransforms = this.gameObject.GetComponentsInChildren<Transform>(true);
+			for (int i = 0; i < childTransforms.Length; i++) {
+				CheckOnCollision checkOC = childTransforms[i].GetComponent<CheckOnCollision>();
 				if (checkOC != null) {
 					CheckOnCollisionList.Add(checkOC);
 				}
