@@ -10,7 +10,7 @@ public class SwingController : MonoSingleton<SwingController> {
 
 	public const float GREAT_EULAR = 12.222222f;
 
-	private const float HALF_OF_MAX_ANGEL = 22;
+	private const float HALF_OF_MAX_ANGLE = 22;
 	
 	private const float minForce = 2000f;
 
@@ -22,7 +22,7 @@ public class SwingController : MonoSingleton<SwingController> {
 
 	private const float SWING_ONE_CIRCULATION_TIME = 2f;
 
-	private Vector3 CureularAngel = Vector3.zero;
+	private Vector3 curEulerAngle = Vector3.zero;
     
 	private bool isSwingNow = true;
 	//武器本身
@@ -93,8 +93,8 @@ public class SwingController : MonoSingleton<SwingController> {
 		// InputListner clears isSwingNow on a click, which freezes the arrow at the angle where
 		// it was tapped.
 		if (isSwingNow) {
-			CureularAngel = ChangeEularWithinLimit();
-			ArrowTra.localEulerAngles = CureularAngel;
+			curEulerAngle = ChangeEularWithinLimit();
+			ArrowTra.localEulerAngles = curEulerAngle;
 		}
 	}
 
@@ -121,7 +121,7 @@ public class SwingController : MonoSingleton<SwingController> {
 
         curTimer += Time.deltaTime;
 
-		return curNormalizedValue * HALF_OF_MAX_ANGEL * Vector3.up;
+		return curNormalizedValue * HALF_OF_MAX_ANGLE * Vector3.up;
     }
 
 	private void InputListner()
@@ -130,25 +130,25 @@ public class SwingController : MonoSingleton<SwingController> {
 			isSwingNow = false;
 			GameController.gameState = GameController.GameState.Run;
 			if (GameSettingManager.IsGameTestFlag) {
-				curNormalizedValue = SingletonUnity<GameSettingManager>.Instance.SwingAngle / HALF_OF_MAX_ANGEL;
-				ArrowTra.localEulerAngles = curNormalizedValue * HALF_OF_MAX_ANGEL * Vector3.up;
+				curNormalizedValue = SingletonUnity<GameSettingManager>.Instance.SwingAngle / HALF_OF_MAX_ANGLE;
+				ArrowTra.localEulerAngles = curNormalizedValue * HALF_OF_MAX_ANGLE * Vector3.up;
 			}
 			// InputHandler is invoked without a null check, so it must have a subscriber whenever
 			// EvaluateHandler does.
 			if(EvaluateHandler != null) {
 				EvaluateHandler(GetInputEvaluate());
 				InputHandler();
-				MyFlurry.swing_angle((int)CureularAngel.y);
+				MyFlurry.swing_angle((int)curEulerAngle.y);
 			}
 		}
 	}
 
 	private EularEvaluation GetInputEvaluate()
     {
-		float curEulerValue = CureularAngel.y;
+		float curEulerValue = curEulerAngle.y;
 
 		if (GameSettingManager.IsGameTestFlag) {
-			curEulerValue = curNormalizedValue * HALF_OF_MAX_ANGEL;
+			curEulerValue = curNormalizedValue * HALF_OF_MAX_ANGLE;
 		}
 		float curEulerAbsValue = Mathf.Abs(curEulerValue);
 		if (curEulerAbsValue < PERFECT_EULAR) {
@@ -166,7 +166,7 @@ public class SwingController : MonoSingleton<SwingController> {
 		ArrowTra.localEulerAngles = Vector3.zero;
 		curTimer = 0f;
 		curNormalizedValue = -1f;
-		CureularAngel = Vector3.zero;
+		curEulerAngle = Vector3.zero;
 	}
 
     public Vector3 GetForce()

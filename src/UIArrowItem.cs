@@ -61,7 +61,7 @@ public class UIArrowItem : MonoBehaviour {
   }
 
 
-  public delegate void OnclickItem(int inedex);
+  public delegate void OnclickItem(int index);
   public void OnClickItem() {
     // Re-clicking the current selection is silent; locked items still reach the callback.
     if (CurIndex == CurSelect) {
