@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 3: the endless road, the scenery and the best flag.</summary>
+/// <summary>The endless road, the scenery and the best flag.</summary>
 public class RoadTests {
 	private const float TURN = 2444.5f;
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 4 and 5: the animated counter and the sound.</summary>
+/// <summary>The animated counter and the sound.</summary>
 public class SoundCounterTests {
 	private static AudioSource Source(string name) {
 		return MonoSingleton<SoundManager>.Instance.transform.Find(name).GetComponent<AudioSource>();

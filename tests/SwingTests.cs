@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 6 and 7: the swing and launch, and the arrow picker.</summary>
+/// <summary>The swing and launch, and the arrow picker.</summary>
 public class SwingTests {
 	private static Rigidbody BallBody() {
 		return Game.Find<Ball>("Ball").ballRigid;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 8 to 10: the ball picker, the credits with the back key, and the UI's scale.</summary>
+/// <summary>The ball picker, the credits with the back key, and the UI's scale.</summary>
 public class UITests {
 	private static bool Shown(string name) {
 		return GameObject.Find(name) != null;
