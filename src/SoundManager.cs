@@ -36,8 +36,8 @@ public class SoundManager : MonoSingleton<SoundManager> {
 	private bool isEffectOn;
     float playTime;
 	/// <summary>
-	/// Init is called here explicitly after base.Awake. Whether the base also calls Init is not
-	/// shown.
+	/// Init is called here explicitly after base.Awake, which has already called it once, so it
+	/// runs twice.
 	/// </summary>
 	protected override void Awake() {
 		base.Awake();
